@@ -206,7 +206,7 @@ public class SolverAlgorithm2
                 return false;
             //Declaring if the references of both the compared variables are the same
            
-            if (Object.ReferenceEquals(A, B))
+            if (object.ReferenceEquals(A, B))
                 return false;
 
             //comparing the position of each vehicle

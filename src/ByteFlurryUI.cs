@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Logs analytics events to Flurry through the device's Java side; a timed event runs until its
+/// matching end call.
+/// </summary>
+public class ByteFlurryUI : MonoBehaviour
+{
+    public static ByteFlurryUI Instance;
+
+    private const string FlurryAgent = "com.flurry.android.FlurryAgent";
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    public void StartFlurryEvent(string eventName)
+    {
+        using (AndroidJavaClass agent = new AndroidJavaClass(FlurryAgent))
+        {
+            agent.CallStatic("logEvent", eventName);
+        }
+    }
+
+    public void StartFlurryTimedEvent(string eventName)
+    {
+        using (AndroidJavaClass agent = new AndroidJavaClass(FlurryAgent))
+        {
+            agent.CallStatic("logEvent", eventName, true);
+        }
+    }
+
+    public void EndFlurryTimedEvent(string eventName)
+    {
+        using (AndroidJavaClass agent = new AndroidJavaClass(FlurryAgent))
+        {
+            agent.CallStatic("endTimedEvent", eventName);
+        }
+    }
+}
