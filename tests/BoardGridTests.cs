@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Xunit;
 
 // The grid rules that moves and hints rest on (ControlCenter.BoardGrid).
+[Collection("Game statics")]
 public class BoardGridTests
 {
     static List<Block> Blocks(int prisonerX, int verticalY)
