@@ -96,7 +96,7 @@ namespace UnityEngine
 
         static bool Inside(Vector3 p, Vector3 min, Vector3 max)
         {
-            return p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
+            return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
         }
 
         // Slab test: the distance along the ray at which it enters the box.
@@ -309,6 +309,7 @@ namespace UnityEngine
             Console.WriteLine("java: " + className + "." + methodName + "(" + string.Join(", ", args.Select(a => Convert.ToString(a)).ToArray()) + ")");
         }
         public void Dispose() { }
+        public override string ToString() { return className; }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

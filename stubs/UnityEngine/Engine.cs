@@ -108,7 +108,7 @@ namespace UnityEngine
                 Type t = f.FieldType;
                 if (t == typeof(string)) f.SetValue(c, string.Empty);
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
-                else if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t))
+                else if (t.IsClass && !t.IsArray && t.IsSerializable && !typeof(Object).IsAssignableFrom(t))
                     f.SetValue(c, t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : FormatterServices.GetUninitializedObject(t));
             }
         }

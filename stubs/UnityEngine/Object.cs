@@ -81,9 +81,9 @@ namespace UnityEngine
         public Component AddComponent(string className)
         {
             Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null);
-            return AddComponent(type);
+            return type == null ? null : AddComponent(type);
         }
-        Component AddComponent(Type type)
+        public Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
