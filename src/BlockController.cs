@@ -342,7 +342,7 @@ public class BlockController : MonoBehaviour {
 					// LoadBoard is not called.
 					transform.DOLocalMoveX (20f, 1f).OnComplete(delegate() {
 					//Load Next Board level
-						if (ControlCenter.Instance.boardToLoad + 1 < ControlCenter.Instance.totalBoardsInCurrentDifficulty) {
+						if (ControlCenter.Instance.boardToLoad + 1 <= ControlCenter.Instance.totalBoardsInCurrentDifficulty) {
 							ControlCenter.Instance.boardToLoad++;
 						} else {
 							SceneChange.Instance.GamePlayToMenu ();

@@ -693,7 +693,7 @@ public class SceneChange : MonoBehaviour
 			// then the board number is left unchanged.
 			if(UIButton.current && !UIButton.current.gameObject.name.Contains("Reset"))
 			{
-				if((ControlCenter.Instance.boardToLoad + 1) >= ControlCenter.Instance.totalBoardsInCurrentDifficulty)
+				if((ControlCenter.Instance.boardToLoad + 1) > ControlCenter.Instance.totalBoardsInCurrentDifficulty)
 				{
 					GamePlayToMenu();
 					return;
