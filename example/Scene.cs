@@ -140,7 +140,6 @@ public static class Scene
         Button("Reset", game, s => s.LoadBoard());
         Button("Home", game, s => s.GamePlayToMenu());
         Label("PuzzleCountLabel", game);
-        Label("BoardDifficultyLabel", game);
         Label("Count", Make("Moves", game, typeof(UIWidget)).transform, "0");
         Label("Best", game);
         Label("HintsLeft", game);
@@ -159,6 +158,7 @@ public static class Scene
         Button("CloseStore", store, s => s.HintStoreToGamePlay());
 
         Button("BackButton", root, null);
+        Label("BoardDifficultyLabel", root);
 
         ScoreCard();
         Engine.Building--;

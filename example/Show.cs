@@ -10,7 +10,7 @@ using UnityEngine;
 public static class Show
 {
     static readonly string[] Screens = { "MainMenu", "ModeScreen", "OptionsScreen", "HTPScreen", "CreditContent", "StatsScreen",
-        "PopUpSceen", "LevelSelection", "GamePlay", "HintsScreen", "ScoreCardNGUI", "TutorialContainer" };
+        "PopUpSceen", "LevelSelect", "GamePlay", "HintsScreen", "ScoreCardNGUI", "TutorialContainer" };
 
     static bool Visible(GameObject g)
     {
@@ -33,8 +33,17 @@ public static class Show
         Console.WriteLine("scene: " + ControlCenter.Instance.currentScene);
         List<GameObject> showing = Screens.Select(GameObject.Find).Where(g => g != null && Visible(g)).ToList();
         Console.WriteLine("showing: " + string.Join(", ", showing.Select(g => g.name).ToArray()));
+        foreach (Transform t in GameObject.Find("UI Root").transform)
+        {
+            UILabel label = t.GetComponent<UILabel>();
+            if (label != null && label.text.Length > 0 && Visible(t.gameObject)) Console.WriteLine(t.name + ": " + label.text);
+        }
+        float halfWidth = Camera.main.orthographicSize * Camera.main.aspect;
         foreach (GameObject screen in showing)
         {
+            List<string> buttons = Tree(screen).Where(g => g.activeInHierarchy && g.GetComponent<UIButton>() != null && g.transform.parent.name != "Table"
+                && Math.Abs(g.transform.position.x) <= halfWidth).Select(Button).ToList();
+            if (buttons.Count > 0) Console.WriteLine("  buttons: " + string.Join(" ", buttons.ToArray()));
             foreach (GameObject g in Tree(screen).Where(x => x.GetComponent<UILabel>() != null && x.name != "Label" && Visible(x)))
                 Console.WriteLine("  " + g.name + ": " + g.GetComponent<UILabel>().text);
         }
@@ -50,6 +59,7 @@ public static class Show
                 Block d = b.GetComponent<BlockController>().blockData;
                 return b.name + "@" + d.y + "," + d.x;
             }).ToArray()));
+        Console.WriteLine("music: " + (GameObject.Find("AmbientSound").GetComponent<AudioSource>().isPlaying ? "playing" : "stopped"));
         int tiles = GameObject.FindGameObjectsWithTag("Tiles").Length;
         if (tiles > 0) Console.WriteLine("tiles: " + tiles);
         List<string> sprites = Engine.Objects.Where(g => g.activeInHierarchy && g.GetComponent<SpriteRenderer>() != null
@@ -62,6 +72,13 @@ public static class Show
             GameObject g = GameObject.Find(glow);
             if (g != null && g.GetComponent<UIWidget>().alpha > 0) Console.WriteLine(glow + ": shown");
         }
+    }
+
+    static string Button(GameObject g)
+    {
+        UIButton b = g.GetComponent<UIButton>();
+        string sprite = b.normalSprite.Length > 0 ? b.normalSprite : g.name == "TutorialOnOff" ? (GameObject.Find("Toggle").transform.localPosition.x > 0 ? "on" : "off") : "";
+        return g.name + (sprite.Length > 0 ? "(" + sprite + ")" : "") + (b.isEnabled ? "" : "[disabled]");
     }
 
     static string Level(GameObject g)

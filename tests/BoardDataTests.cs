@@ -1,34 +1,15 @@
 using System;
-using System.IO;
 using System.Linq;
-using Mono.Data.Sqlite;
-using UnityEngine;
 using Xunit;
 
 // The board database as BoardData reads it through the SQLite stand-in.
 [Collection("Game statics")]
 public class BoardDataTests
 {
-    static object[] Row(string table, int id)
-    {
-        string path = Path.Combine(Application.streamingAssetsPath, "puzzledb");
-        using (SqliteConnection c = new SqliteConnection("Data Source=" + path + ";Read Only=True"))
-        {
-            c.Open();
-            SqliteCommand q = new SqliteCommand("SELECT BLOCK_INFO, SOLUTION, TOTAL_MOVES FROM " + table + " WHERE ID = @id", c);
-            q.Parameters.AddWithValue("@id", id);
-            using (SqliteDataReader r = q.ExecuteReader())
-            {
-                r.Read();
-                return new object[] { r.GetString(0), r.GetString(1), r.GetInt32(2) };
-            }
-        }
-    }
-
     [Fact]
     public void ReadsBoardOneOfEasyAsItsRowGives()
     {
-        object[] row = Row("EasyBoards", 1);
+        object[] row = Play.Row("EasyBoards", 1);
         BoardData.Board board = BoardData.Instance.getBoardData(1, "Easy", "puzzledb");
         string[] blocks = ((string)row[0]).Split(',');
         Assert.Equal(blocks.Length, board.blocks.Count);
