@@ -105,6 +105,6 @@ public static class Play
         int at = -1;
         for (int i = 0; i < n; i++) at = output.IndexOf("> show", at + 1, StringComparison.Ordinal);
         int end = output.IndexOf("\n> ", at + 1, StringComparison.Ordinal);
-        return end < 0 ? output.Substring(at) : output.Substring(at, end - at);
+        return end < 0 ? output.Substring(at) : output.Substring(at, end + 1 - at);
     }
 }
