@@ -156,6 +156,8 @@ namespace DG.Tweening
             step = dt;
             foreach (Tween t in tweens.ToList())
             {
+                UnityEngine.Object target = t.target as UnityEngine.Object;
+                if (!ReferenceEquals(target, null) && !target) t.killed = true;
                 if (t.killed) continue;
                 if (!safeMode) { t.Update(dt); continue; }
                 try { t.Update(dt); }

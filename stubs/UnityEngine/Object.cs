@@ -94,7 +94,11 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+        public T GetComponent<T>()
+        {
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+            return components.OfType<T>().FirstOrDefault();
+        }
         public T GetComponentInChildren<T>()
         {
             T found = GetComponent<T>();
@@ -151,6 +155,11 @@ namespace UnityEngine
     }
 
     public class Coroutine { }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
 
     public class Transform : Component, IEnumerable
     {
