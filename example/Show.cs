@@ -51,7 +51,10 @@ public static class Show
         if (table == null || !Visible(table))
             Console.WriteLine("level grid: " + string.Join(" ", LevelGridDisplay.pooledObjs.Select(g => g.name).ToArray()));
         else
+        {
             Console.WriteLine("levels: " + string.Join(" | ", LevelGridDisplay.pooledObjs.Select(Level).ToArray()));
+            Console.WriteLine("arrows:" + (GameObject.Find("ArrowUp") != null ? " up" : "") + (GameObject.Find("ArrowDown") != null ? " down" : ""));
+        }
         List<GameObject> blocks = GameObject.FindGameObjectsWithTag("Block").Where(b => b.GetComponent<BlockController>() != null).ToList();
         if (blocks.Count > 0)
             Console.WriteLine("blocks: " + string.Join(" ", blocks.Select(b =>

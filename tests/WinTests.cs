@@ -79,3 +79,17 @@ public class LeaderboardRuleTests
         Assert.Equal(0, ControlCenter.Instance.LastScore);
     }
 }
+
+public class LastBoardTests
+{
+    // Next on a won board 59 loads board 60; a won board 60 in relax mode ends in the menu.
+    [Fact]
+    public void TheLastBoardIsReachedAndEndsTheList()
+    {
+        string output = Play.Run(Play.Commands(Play.TutorialOff, "tap Play", "tap ChallengeMode", "tap Easy", "scroll 900", "tap 59",
+            Play.SolutionDrags("EasyBoards", 59), "wait 6", "tap Next", "show", "tap Home", "tap Play", "tap RelaxMode", "tap Easy",
+            "scroll 900", "tap 60", Play.SolutionDrags("EasyBoards", 60), "wait 3", "show"));
+        Assert.Contains("PuzzleCountLabel: 60\n", Play.Shown(output, 1));
+        Assert.Contains("scene: MainMenuScene", Play.Shown(output, 2));
+    }
+}
