@@ -50,11 +50,9 @@ public class GooglePlayerTemplate
 public class GooglePlayConnection : EventDispatcher
 {
     public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived = delegate { };
-    public bool isConnected { get; private set; }
 
     public void connect()
     {
-        isConnected = true;
         SA_Singleton<GooglePlayManager>.instance.player = new GooglePlayerTemplate { name = Environment.UserName };
         Console.WriteLine("play: player " + Environment.UserName + " signed in");
         dispatchNextFrame("player_connected");

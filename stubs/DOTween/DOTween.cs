@@ -19,7 +19,7 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType;
         internal object id, target;
-        internal bool autoKill = true, started, killed, inSequence;
+        internal bool autoKill = true, started, killed;
         internal Ease ease;
         internal TweenCallback onStart, onComplete;
 
@@ -130,7 +130,6 @@ namespace DG.Tweening
         public Sequence Append(Tween t)
         {
             DOTween.tweens.Remove(t);
-            t.inSequence = true;
             parts.Add(t);
             return this;
         }

@@ -103,7 +103,6 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (f.DeclaringType.Assembly == typeof(Engine).Assembly && f.DeclaringType.Namespace == "UnityEngine") continue;
                 if (f.GetValue(c) != null || f.IsInitOnly) continue;
                 Type t = f.FieldType;
                 if (t == typeof(string)) f.SetValue(c, string.Empty);
