@@ -17,25 +17,24 @@ public class ByteFlurryUI : MonoBehaviour
 
     public void StartFlurryEvent(string eventName)
     {
-        using (AndroidJavaClass agent = new AndroidJavaClass(FlurryAgent))
-        {
-            agent.CallStatic("logEvent", eventName);
-        }
+        CallAgent("logEvent", eventName);
     }
 
     public void StartFlurryTimedEvent(string eventName)
     {
-        using (AndroidJavaClass agent = new AndroidJavaClass(FlurryAgent))
-        {
-            agent.CallStatic("logEvent", eventName, true);
-        }
+        CallAgent("logEvent", eventName, true);
     }
 
     public void EndFlurryTimedEvent(string eventName)
     {
+        CallAgent("endTimedEvent", eventName);
+    }
+
+    private static void CallAgent(string method, params object[] args)
+    {
         using (AndroidJavaClass agent = new AndroidJavaClass(FlurryAgent))
         {
-            agent.CallStatic("endTimedEvent", eventName);
+            agent.CallStatic(method, args);
         }
     }
 }

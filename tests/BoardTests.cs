@@ -3,7 +3,7 @@ using Xunit;
 
 public class BoardTests
 {
-    static readonly string[] EasyOne = Play.Commands(Play.TutorialOff, "tap Play", "tap ChallengeMode", "tap Easy", "tap 1");
+    static readonly string[] EasyOne = Play.Open("ChallengeMode", "Easy", "tap 1");
 
     // J5 and J19: board 1 of Easy is drawn from its row; Right, Left, Reset and Home.
     [Fact]

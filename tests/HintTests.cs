@@ -5,7 +5,7 @@ public class HintTests
 {
     static string[] Board(string difficulty, int board)
     {
-        return Play.Commands(Play.TutorialOff, "tap Play", "tap ChallengeMode", "tap " + difficulty, "tap " + board);
+        return Play.Open("ChallengeMode", difficulty, "tap " + board);
     }
 
     // J9: the hint shows the solution's first move; overshooting turns the arrow; following the

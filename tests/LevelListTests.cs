@@ -7,7 +7,7 @@ public class LevelListTests
     [Fact]
     public void LevelListShowsRecordsAndScrollsToEveryBoard()
     {
-        string output = Play.Run(Play.Commands(Play.TutorialOff, "tap Play", "tap ChallengeMode", "tap Easy", "tap 1",
+        string output = Play.Run(Play.Commands(Play.Open("ChallengeMode", "Easy", "tap 1"),
             Play.SolutionDrags("EasyBoards", 1), "wait 6", "tap ScoreCardHome", "tap Play", "tap ChallengeMode", "tap Easy", "show",
             "scroll 900", "show", "scroll -900", "show", "tap BackButton", "tap BackButton", "tap RelaxMode", "tap Easy", "show",
             "scroll 900", "tap 55", "show"));

@@ -12,6 +12,12 @@ public static class Play
     // How to play > tutorial switch off, then back to the main menu.
     public static readonly string[] TutorialOff = { "tap Options", "tap HowToPlay", "tap TutorialOnOff", "tap BackButton", "tap BackButton" };
 
+    // With the tutorial off: a mode, a difficulty and a board from the level list.
+    public static string[] Open(string mode, string difficulty, params string[] board)
+    {
+        return Commands(TutorialOff, "tap Play", "tap " + mode, "tap " + difficulty, board);
+    }
+
     public static string[] Commands(params object[] parts)
     {
         return parts.SelectMany(p => p as IEnumerable<string> ?? new[] { (string)p }).ToArray();

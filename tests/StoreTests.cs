@@ -42,7 +42,7 @@ public class AdTests
     [Fact]
     public void AdsAndTheRatingQuestionComeAsTheBoardsAreWon()
     {
-        string output = Play.Run(Play.Commands(Play.TutorialOff, "tap Play", "tap RelaxMode", "tap Easy", "tap 1", Wins(1, 5), "answer REMIND",
+        string output = Play.Run(Play.Commands(Play.Open("RelaxMode", "Easy", "tap 1"), Wins(1, 5), "answer REMIND",
             Wins(6, 10), "answer RATED", Wins(11, 15), "show"));
         string[] lines = output.Split('\n');
         Assert.Equal(2, lines.Count(l => l.StartsWith("ad: interstitial")));

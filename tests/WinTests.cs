@@ -6,7 +6,7 @@ public class WinTests
 {
     static string[] Win(string mode, int board)
     {
-        return Play.Commands(Play.TutorialOff, "tap Play", "tap " + mode, "tap Easy", "tap " + board, Play.SolutionDrags("EasyBoards", board), "wait 6");
+        return Play.Commands(Play.Open(mode, "Easy", "tap " + board), Play.SolutionDrags("EasyBoards", board), "wait 6");
     }
 
     // J7: a perfect run earns three stars and the high-score stamp; Next loads board 2; a long
@@ -86,7 +86,7 @@ public class LastBoardTests
     [Fact]
     public void TheLastBoardIsReachedAndEndsTheList()
     {
-        string output = Play.Run(Play.Commands(Play.TutorialOff, "tap Play", "tap ChallengeMode", "tap Easy", "scroll 900", "tap 59",
+        string output = Play.Run(Play.Commands(Play.Open("ChallengeMode", "Easy", "scroll 900", "tap 59"),
             Play.SolutionDrags("EasyBoards", 59), "wait 6", "tap Next", "show", "tap Home", "tap Play", "tap RelaxMode", "tap Easy",
             "scroll 900", "tap 60", Play.SolutionDrags("EasyBoards", 60), "wait 3", "show"));
         Assert.Contains("PuzzleCountLabel: 60\n", Play.Shown(output, 1));
