@@ -57,7 +57,6 @@ namespace DG.Tweening
             bool done = loops >= 0 && t >= length * loops;
             int loop = length <= 0 ? Math.Max(loops - 1, 0) : (int)Math.Min(Math.Floor(t / length), done ? loops - 1 : int.MaxValue);
             float local = done || length <= 0 ? 1 : (t - loop * length) / length;
-            if (loop > 0 && loopType == LoopType.Restart && local < 1 && t - loop * length < DOTween.step) Apply(0);
             bool back = loopType == LoopType.Yoyo && loop % 2 == 1;
             Apply(Eased(ease, back ? 1 - local : local));
             return done || (loops < 0 && length <= 0);
@@ -112,14 +111,15 @@ namespace DG.Tweening
         internal Sequence() { ease = Ease.Linear; }
         internal override float Length { get { return parts.Sum(p => p.delay + p.duration * Math.Max(p.loops, 1)); } }
         internal override void Begin() { }
+        float last;
+
+        // A step back in time (a restarted loop or a rewind) first puts every part back to its start.
         internal override void Apply(float progress)
         {
             float t = progress * Length, at = 0;
-            if (progress == 0)
-            {
+            if (progress < last)
                 for (int i = parts.Count - 1; i >= 0; i--) if (parts[i].started) parts[i].Apply(0);
-                return;
-            }
+            last = progress;
             foreach (Tween p in parts)
             {
                 float span = p.delay + p.duration * Math.Max(p.loops, 1);
@@ -139,7 +139,6 @@ namespace DG.Tweening
     public static class DOTween
     {
         internal static readonly List<Tween> tweens = new List<Tween>();
-        internal static float step = 1f / 60;
         static bool safeMode = true;
 
         internal static T Add<T>(T t, object target, float duration) where T : Tween
@@ -152,7 +151,6 @@ namespace DG.Tweening
 
         public static void Update(float dt)
         {
-            step = dt;
             foreach (Tween t in tweens.ToList())
             {
                 UnityEngine.Object target = t.target as UnityEngine.Object;
