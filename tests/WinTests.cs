@@ -82,14 +82,16 @@ public class LeaderboardRuleTests
 
 public class LastBoardTests
 {
-    // Next on a won board 59 loads board 60; a won board 60 in relax mode ends in the menu.
+    // Next on a won board 59 loads board 60; in relax mode a won board 59 loads board 60 and a
+    // won board 60 ends in the menu.
     [Fact]
     public void TheLastBoardIsReachedAndEndsTheList()
     {
         string output = Play.Run(Play.Commands(Play.Open("ChallengeMode", "Easy", "scroll 900", "tap 59"),
             Play.SolutionDrags("EasyBoards", 59), "wait 6", "tap Next", "show", "tap Home", "tap Play", "tap RelaxMode", "tap Easy",
-            "scroll 900", "tap 60", Play.SolutionDrags("EasyBoards", 60), "wait 3", "show"));
+            "scroll 900", "tap 59", Play.SolutionDrags("EasyBoards", 59), "wait 3", "show", Play.SolutionDrags("EasyBoards", 60), "wait 3", "show"));
         Assert.Contains("PuzzleCountLabel: 60\n", Play.Shown(output, 1));
-        Assert.Contains("scene: MainMenuScene", Play.Shown(output, 2));
+        Assert.Contains("PuzzleCountLabel: 60\n", Play.Shown(output, 2));
+        Assert.Contains("scene: MainMenuScene", Play.Shown(output, 3));
     }
 }
