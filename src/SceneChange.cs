@@ -188,7 +188,7 @@ public class SceneChange : MonoBehaviour
 			// menu.
 			backButton.GetComponent<UIButton>().onClick[0] = null;
 		});
-		ControlCenter.Instance.currentScene =prevScene;
+		ControlCenter.Instance.currentScene =ControlCenter.SceneList.MainMenuScene;
 	}
 
 	/// <summary>
@@ -525,7 +525,7 @@ public class SceneChange : MonoBehaviour
 		ControlCenter.allGameObjects["Normal"].transform.DOLocalMoveX(1540f, tweenDuration + 0.2f, false);
 		ControlCenter.allGameObjects["Hard"].transform.DOLocalMoveX(1540f, tweenDuration + 0.1f, false);
 		ControlCenter.allGameObjects["Expert"].transform.DOLocalMoveX(1540f, tweenDuration, false);
-		ControlCenter.Instance.currentScene =prevScene;
+		ControlCenter.Instance.currentScene =ControlCenter.SceneList.ModeScene;
 		
 	}
 	
