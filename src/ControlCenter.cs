@@ -609,7 +609,7 @@ public class ControlCenter : MonoBehaviour
 			// hold.
 			if (isHint == true && T1.IsAlive==false) {
 				DOTween.ToAlpha (() => allGameObjects ["Solving"].GetComponent<UITexture> ().color, x => allGameObjects ["Solving"].GetComponent<UITexture> ().color = x, 0f, 0.4f).OnComplete (() => {
-					allGameObjects ["Helm"].transform.localRotation = new Quaternion (0f, 0f, 0f, 0f);
+					allGameObjects ["Helm"].transform.localRotation = Quaternion.identity;
 					allGameObjects ["Helm"].transform.DOKill ();
 				});
 				foreach (Transform trans in SceneChange.gamePlayButtons.transform) {

@@ -35,7 +35,7 @@ public class MistAnim : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
-        mist1.transform.DOKill();
-        mist2.transform.DOKill();
+        if (mist1) mist1.transform.DOKill();
+        if (mist2) mist2.transform.DOKill();
     }
 }

@@ -99,7 +99,7 @@ public class SetUpBoard {
 	public static void DrawBoard(BoardData.Board b = null)
 	{
 		//Determine which board to define.
-		BoardData.Board board = b;
+		BoardData.Board board = ControlCenter.Instance.currentBoard;
 		// A null board or one without blocks falls back to the current board; a null b reaches the
 		// catch through the exception.
 		try

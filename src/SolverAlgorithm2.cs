@@ -207,7 +207,7 @@ public class SolverAlgorithm2
             //Declaring if the references of both the compared variables are the same
            
             if (object.ReferenceEquals(A, B))
-                return false;
+                return true;
 
             //comparing the position of each vehicle
             for (int i = 0; i < Globals.GetN(); ++i)
