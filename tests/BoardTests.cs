@@ -5,7 +5,7 @@ public class BoardTests
 {
     static readonly string[] EasyOne = Play.Open("ChallengeMode", "Easy", "tap 1");
 
-    // J5 and J19: board 1 of Easy is drawn from its row; Right, Left, Reset and Home.
+    // Board 1 of Easy is drawn from its row; Right, Left, Reset and Home.
     [Fact]
     public void BoardOneLoadsAndTheButtonsChangeBoards()
     {
@@ -27,7 +27,7 @@ public class BoardTests
 
     static string Blocks(string shown) { return shown.Split('\n').First(l => l.StartsWith("blocks:")); }
 
-    // J6: drags along the axis snap and count; blocked, sideways and same-cell drags do not.
+    // Drags along the axis snap and count; blocked, sideways and same-cell drags do not.
     [Fact]
     public void DragsMoveBlocksWithinTheGrid()
     {

@@ -8,7 +8,7 @@ public class HintTests
         return Play.Open("ChallengeMode", difficulty, "tap " + board);
     }
 
-    // J9: the hint shows the solution's first move; overshooting turns the arrow; following the
+    // The hint shows the solution's first move; overshooting turns the arrow; following the
     // hints frees the prisoner. Easy 46 is 2:2:1, 5:1:3, 4:1:3, 3:3:1, 0:4:4.
     [Fact]
     public void HintsLeadThroughTheShortestSolution()
@@ -24,7 +24,7 @@ public class HintTests
         Assert.Contains("scene: GameOverScene", Play.Shown(output, 5));
     }
 
-    // J10: TOTAL_MOVES + 3 moves without a hint make the button glow, and the cloud bubble pops up
+    // TOTAL_MOVES + 3 moves without a hint make the button glow, and the cloud bubble pops up
     // only the first time ever.
     [Fact]
     public void TooManyMovesMakeTheHintButtonGlow()

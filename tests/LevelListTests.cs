@@ -2,7 +2,7 @@ using Xunit;
 
 public class LevelListTests
 {
-    // J13: stars, the pulsing next level, seen and unseen icons in both modes, and scrolling on
+    // Stars, the pulsing next level, seen and unseen icons in both modes, and scrolling on
     // past level 48 and back.
     [Fact]
     public void LevelListShowsRecordsAndScrollsToEveryBoard()

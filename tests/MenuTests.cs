@@ -2,7 +2,7 @@ using Xunit;
 
 public class MenuTests
 {
-    // J2: main menu > mode > difficulty > level list, and back each step to the main menu.
+    // Main menu > mode > difficulty > level list, and back each step to the main menu.
     [Fact]
     public void MenusStepForwardAndBack()
     {
@@ -22,7 +22,7 @@ public class MenuTests
         Assert.Contains("showing: MainMenu", Play.Shown(output, 6));
     }
 
-    // J3: options, how to play with the tutorial switch, credits, and the sound switches.
+    // Options, how to play with the tutorial switch, credits, and the sound switches.
     [Fact]
     public void OptionsSwitchSoundAndMusic()
     {
@@ -38,7 +38,7 @@ public class MenuTests
         Assert.Contains("music: playing", Play.Shown(output, 5));
     }
 
-    // J17: more games, Facebook and rate me open their addresses.
+    // More games, Facebook and rate me open their addresses.
     [Fact]
     public void LinksOpenTheirAddresses()
     {
@@ -51,7 +51,7 @@ public class MenuTests
 
 public class StatisticsTests
 {
-    // J4 and J18: the statistics count a won board, survive a restart, and reset only on Yes.
+    // The statistics count a won board, survive a restart, and reset only on Yes.
     [Fact]
     public void StatisticsAreKeptAcrossRunsAndResetOnYes()
     {

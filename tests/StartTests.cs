@@ -2,7 +2,7 @@ using Xunit;
 
 public class StartTests
 {
-    // J1 and J15: the main menu shows, the services start, the push token is stored for the player.
+    // The main menu shows, the services start, the push token is stored for the player.
     [Fact]
     public void StartUpShowsTheMainMenuWithServicesReady()
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 public class StoreTests
 {
-    // J11: with no hints left the store opens; the free video gives three hints once in 30
+    // With no hints left the store opens; the free video gives three hints once in 30
     // minutes; purchases answered unpaid grant nothing; closing it gives back a live board.
     [Fact]
     public void HintStoreGivesFreeHintsAndGrantsNothingUnpaid()
@@ -37,7 +37,7 @@ public class AdTests
         return Enumerable.Range(from, to - from + 1).SelectMany(b => Play.Commands(Play.SolutionDrags("EasyBoards", b), "wait 2")).ToArray();
     }
 
-    // J16: every eighth board load shows an interstitial; five boards won in a row bring a video
+    // Every eighth board load shows an interstitial; five boards won in a row bring a video
     // and the rating question, which REMIND lets come back and RATED stops.
     [Fact]
     public void AdsAndTheRatingQuestionComeAsTheBoardsAreWon()

@@ -2,7 +2,7 @@ using Xunit;
 
 public class TutorialTests
 {
-    // J12: the tutorial's two levels end in the menu, it stays off across runs, and the How to
+    // The tutorial's two levels end in the menu, it stays off across runs, and the How to
     // play switch turns it on again.
     [Fact]
     public void TutorialRunsOnceAndCanBeTurnedOnAgain()

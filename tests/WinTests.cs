@@ -9,7 +9,7 @@ public class WinTests
         return Play.Commands(Play.Open(mode, "Easy", "tap " + board), Play.SolutionDrags("EasyBoards", board), "wait 6");
     }
 
-    // J7: a perfect run earns three stars and the high-score stamp; Next loads board 2; a long
+    // A perfect run earns three stars and the high-score stamp; Next loads board 2; a long
     // run earns one star and keeps the better record.
     [Fact]
     public void ChallengeWinScoresAndKeepsTheBestRecord()
@@ -31,7 +31,7 @@ public class WinTests
         Assert.Contains("Best: 1\n", Play.Shown(output, 4));
     }
 
-    // J14: the leaderboard shows the submitted total.
+    // The leaderboard shows the submitted total.
     [Fact]
     public void LeaderboardShowsTheSubmittedTotal()
     {
@@ -40,7 +40,7 @@ public class WinTests
         Assert.Contains("play: leaderboard CgkIqcKm66kfEAIQAA: " + System.Environment.UserName + " " + total + "\n", output);
     }
 
-    // J8: in relax mode a won board loads the next by itself.
+    // In relax mode a won board loads the next by itself.
     [Fact]
     public void RelaxWinLoadsTheNextBoard()
     {
