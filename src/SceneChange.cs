@@ -1038,7 +1038,7 @@ public class SceneChange : MonoBehaviour
 	/// </summary>
 	public void Hint()
 	{
-		// Blocks a second tap from starting another solver thread on the shared initObj.
+		// Blocks a second tap from starting another solver thread on the shared SolverAlgorithm2.search.
 		if(ControlCenter.Instance.currentScene == ControlCenter.SceneList.HintScene)
 		{
 			return;
@@ -1051,19 +1051,19 @@ public class SceneChange : MonoBehaviour
 			
 			// Rebuilds the solver state from the blocks on screen. A deep copy of the start
 			// position seeds the queue, Store and keep before the search runs.
-			SolverAlgorithm2.initObj = new SolverAlgorithm2.init1 ();
-			SolverAlgorithm2.initObj.GetInit (ControlCenter.Instance.blocksOnScreen);
+			SolverAlgorithm2.search = new SolverAlgorithm2.Search ();
+			SolverAlgorithm2.search.GetInit (ControlCenter.Instance.blocksOnScreen);
 			SolverAlgorithm2.currentState = SolverAlgorithm2.State.None;
-			SolverAlgorithm2.initObj.FindKey ();
-			SolverAlgorithm2.POS key_st = SolverAlgorithm2.initObj.init.CreateDeepCopy (SolverAlgorithm2.initObj.init);
-			SolverAlgorithm2.initObj.bfs.Enqueue (key_st);
-			SolverAlgorithm2.initObj.Store.Add (key_st);
-			SolverAlgorithm2.initObj.keep.Add (key_st);
-			SolverAlgorithm2.initObj.icount = 0;
+			SolverAlgorithm2.search.FindKey ();
+			SolverAlgorithm2.POS start = SolverAlgorithm2.search.init.CreateDeepCopy (SolverAlgorithm2.search.init);
+			SolverAlgorithm2.search.bfs.Enqueue (start);
+			SolverAlgorithm2.search.Store.Add (start);
+			SolverAlgorithm2.search.keep.Add (start);
+			SolverAlgorithm2.search.icount = 0;
 			// The breadth-first search runs on its own thread so the frame loop keeps animating
-			// while it works. The search shares the static initObj.
+			// while it works. The thread shares the static SolverAlgorithm2.search.
 			ControlCenter.Instance.T1 = new Thread (() => {
-				SolverAlgorithm2.initObj.BFS ();
+				SolverAlgorithm2.search.BFS ();
 			});
 			ControlCenter.Instance.T1.Start ();
 			

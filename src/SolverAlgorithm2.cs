@@ -18,8 +18,8 @@ public class SolverAlgorithm2
 
     public static class Constants
     {
-        public const int RRR = 6;               // Number of ROWS in matrix
-        public const int CCC = 6;               // Number of Columns in matrix  
+        public const int Rows = 6;              // Number of ROWS in matrix
+        public const int Columns = 6;           // Number of Columns in matrix  
         public const int OUT = 2;               // Default Target Vehicle
         public const int MaxN = 18;             // Maximum other vehicles
     }
@@ -80,13 +80,13 @@ public class SolverAlgorithm2
      
         public POS() { }
        
-        public void F(int ind, int val)
+        public void Set(int ind, int val)
         {
             R[ind] = val;
             
         }
 
-        public int Give(int ind)
+        public int Get(int ind)
         {
             return R[ind];
 
@@ -160,9 +160,9 @@ public class SolverAlgorithm2
 
         public void Populate(bool[,] arr, bool value)
         {
-            for (int i = 0; i < Constants.RRR; i++)
+            for (int i = 0; i < Constants.Rows; i++)
             {
-                for (int j = 0; j < Constants.CCC; j++)
+                for (int j = 0; j < Constants.Columns; j++)
                 {
                     arr[i, j] = value;
                 }
@@ -212,8 +212,8 @@ public class SolverAlgorithm2
             //comparing the position of each vehicle
             for (int i = 0; i < Globals.GetN(); ++i)
             {
-                v1 = A.Give(i);
-                v2 = B.Give(i);
+                v1 = A.Get(i);
+                v2 = B.Get(i);
                 if (v1 != v2)
                 {
                     return false;
@@ -297,7 +297,7 @@ public class SolverAlgorithm2
         }
     }
 
-    public class init1
+    public class Search
     {
         public POS init = new POS(); // Initial Positions
         public POS final = new POS();
@@ -310,23 +310,22 @@ public class SolverAlgorithm2
         // GET INITIAL VALUES FROM LIST
         public void GetInit(List<Block> b)
         {
-            List<Block> v = b;
-            Globals.SetN(v.Count);
+            Globals.SetN(b.Count);
             for (int i = 0; i < Globals.GetN(); i++)
             {
-                if ((v[i].isHorizontal))
+                if ((b[i].isHorizontal))
                 {
                     Globals.SetHV(i, true);
-                    Globals.SetRlen(i, v[i].length);
-                    Globals.SetRCind(i, v[i].y);
-                    init.F(i, v[i].x);
+                    Globals.SetRlen(i, b[i].length);
+                    Globals.SetRCind(i, b[i].y);
+                    init.Set(i, b[i].x);
                 }
                 else
                 {
                     Globals.SetHV(i, false);
-                    Globals.SetRlen(i, v[i].length);
-                    Globals.SetRCind(i, v[i].x);
-                    init.F(i, v[i].y);
+                    Globals.SetRlen(i, b[i].length);
+                    Globals.SetRCind(i, b[i].x);
+                    init.Set(i, b[i].y);
                 }
             }
             // The initial state points at index 0 of keep, so reconstruction must stop on reaching
@@ -351,7 +350,7 @@ public class SolverAlgorithm2
         {
             for (int i = 0; i < Globals.GetN(); ++i)
             {
-                if (A.Give(i) != B.Give(i))
+                if (A.Get(i) != B.Get(i))
                 {
                     return false;
                 }
@@ -387,58 +386,56 @@ public class SolverAlgorithm2
             // Store and keep with the start state and reset currentState to None.
             while (currentState == State.None)
             {
-                if (this.bfs.Count() == 0)
+                if (this.bfs.Count == 0)
                 {
                     currentState = State.NotSolved;
                     break;
                 }
-                POS temp = bfs.Dequeue();
-                POS temp2;
-                POS temp3 = temp.CreateDeepCopy(temp);
+                POS state = bfs.Dequeue();
+                POS next = state.CreateDeepCopy(state);
             
                 // One working copy is reused for each vehicle; each direction starts again from
                 // the dequeued state so moves of different vehicles never combine.
                 for (int i = 0; i < Globals.GetN(); i++)
                 {
-                    temp3.ShallowCopy(temp);
+                    next.ShallowCopy(state);
 
-                    temp2 = temp3;
 
                     // icount is the index in keep of the state being expanded, so it only matches
                     // when keep and the queue are filled in the same order starting from the
                     // initial state at index 0.
-                    temp2.prev = icount;
+                    next.prev = icount;
 
                     // Slides the vehicle step by step until it hits a wall or another vehicle;
                     // each distance one or more cells away is one BFS move.
                     while (true)
                     {
-                        temp2.MoveF(i);
-                        if (temp2.Valid() == false)
+                        next.MoveF(i);
+                        if (next.Valid() == false)
                             break;
                         else
                         {
                             // An already seen position is skipped but the slide goes on, because
                             // cells further on may still be new.
-                            if (Marked(temp2))
+                            if (Marked(next))
                                 continue;
                             else
                             {
                                 
-                                // A fresh copy is stored since temp2 keeps being changed by the
+                                // A fresh copy is stored since next keeps being changed by the
                                 // loop.
-                                POS temp4 = temp2.CreateDeepCopy(temp2);
-                                bfs.Enqueue(temp4);
-                                Store.Add(temp4);
-                                keep.Add(temp4);
+                                POS copy = next.CreateDeepCopy(next);
+                                bfs.Enqueue(copy);
+                                Store.Add(copy);
+                                keep.Add(copy);
                                 counter++;
                                 // The target is out when its far end reaches column 6; only
                                 // forward moves are tested, so only slides toward the exit can
                                 // finish the search.
-                                if (i == this.outind && (temp4.Give(this.outind) + Globals.GetRlen(this.outind)) == 6)
+                                if (i == this.outind && (copy.Get(this.outind) + Globals.GetRlen(this.outind)) == 6)
                                 {
                                    
-                                    this.final = temp4;
+                                    this.final = copy;
                                     ControlCenter.Instance.solved = true;
                                     // Setting Solved ends the outer loop only after this dequeued
                                     // state is fully expanded, so later children may still be
@@ -449,27 +446,26 @@ public class SolverAlgorithm2
                         }
                     }
                   
-                    temp3.ShallowCopy(temp);
+                    next.ShallowCopy(state);
 
-                    temp2 = temp3;
 
-                    temp2.prev = icount;
+                    next.prev = icount;
 
                     while (true)
                     {
-                        temp2.MoveB(i);
-                        if (temp2.Valid() == false)
+                        next.MoveB(i);
+                        if (next.Valid() == false)
                             break;
                         else
                         {
-                            if (Marked(temp2))
+                            if (Marked(next))
                                 continue;
                             else
                             {
-                                POS temp4 = temp2.CreateDeepCopy(temp2);
-                                bfs.Enqueue(temp4);
-                                Store.Add(temp4);
-                                keep.Add(temp4);
+                                POS copy = next.CreateDeepCopy(next);
+                                bfs.Enqueue(copy);
+                                Store.Add(copy);
+                                keep.Add(copy);
                                 counter++;
                             }
                         }
@@ -489,15 +485,13 @@ public class SolverAlgorithm2
 
     public static int counter = 1;          // To Count Number of Moves Made    
 
-    public static init1 initObj;  // Object to call BFs
+    public static Search search;  // Object to call BFs
 
     public static void PostSolve()
     {
-        int rind;
+        int blockId;
         int move;
         int dir;
-        List<string> list = new List<string>();
-        char[] num = { 'L', 'R', 'U', 'D' };
 
         ControlCenter.Instance.HintMoves = new List<Move>();
 
@@ -510,17 +504,16 @@ public class SolverAlgorithm2
         {
             // Walks prev links back from the goal to the start, inserting each move at the front
             // so the hints come out in play order.
-            POS itr = initObj.final;
-            list = new List<string>();
+            POS state = search.final;
             // Passing till we reach the very First POS
             while (true)
             {
-                if (initObj.equals(itr, initObj.init))
+                if (search.equals(state, search.init))
                     break;
                 // stepping back to the parent state
-                POS pp = initObj.keep[(int)itr.prev];
+                POS parent = search.keep[state.prev];
 
-                pp.moveCalculation(itr, out rind, out move, out dir);
+                parent.moveCalculation(state, out blockId, out move, out dir);
                 Direction direction = Direction.None;
                 if (dir == 2)
                 {
@@ -540,10 +533,10 @@ public class SolverAlgorithm2
                 {
                     direction = Direction.Right;
                 }
-                ControlCenter.Instance.HintMoves.Insert(0, new Move(rind,(int)move, direction));
+                ControlCenter.Instance.HintMoves.Insert(0, new Move(blockId,move, direction));
                 // Overwrites the current state with its parent in place, so the goal state in keep
                 // is changed during the walk.
-                itr.ShallowCopy(pp);
+                state.ShallowCopy(parent);
             }
             counter = 0;
             ControlCenter.Instance.solved = false;

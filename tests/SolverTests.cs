@@ -10,16 +10,16 @@ public class SolverTests
     {
         ControlCenter.Instance = new UnityEngine.GameObject("SolverRule").AddComponent<ControlCenter>();
         ControlCenter.Instance.isHint = true;
-        SolverAlgorithm2.initObj = new SolverAlgorithm2.init1();
-        SolverAlgorithm2.initObj.GetInit(blocks.ToList());
+        SolverAlgorithm2.search = new SolverAlgorithm2.Search();
+        SolverAlgorithm2.search.GetInit(blocks.ToList());
         SolverAlgorithm2.currentState = SolverAlgorithm2.State.None;
-        SolverAlgorithm2.initObj.FindKey();
-        SolverAlgorithm2.POS start = SolverAlgorithm2.initObj.init.CreateDeepCopy(SolverAlgorithm2.initObj.init);
-        SolverAlgorithm2.initObj.bfs.Enqueue(start);
-        SolverAlgorithm2.initObj.Store.Add(start);
-        SolverAlgorithm2.initObj.keep.Add(start);
-        SolverAlgorithm2.initObj.icount = 0;
-        SolverAlgorithm2.initObj.BFS();
+        SolverAlgorithm2.search.FindKey();
+        SolverAlgorithm2.POS start = SolverAlgorithm2.search.init.CreateDeepCopy(SolverAlgorithm2.search.init);
+        SolverAlgorithm2.search.bfs.Enqueue(start);
+        SolverAlgorithm2.search.Store.Add(start);
+        SolverAlgorithm2.search.keep.Add(start);
+        SolverAlgorithm2.search.icount = 0;
+        SolverAlgorithm2.search.BFS();
         SolverAlgorithm2.PostSolve();
         Assert.False(ControlCenter.Instance.isHint);
         return ControlCenter.Instance.HintMoves;
@@ -40,7 +40,7 @@ public class SolverTests
     {
         // A three-long target leaves at x 3; a horizontal block elsewhere is not the target.
         List<BoardData.Move> moves = Solve(new Block(4, 0, 0, true, BoardData.TileKind.Blocker, 2), new Block(0, 2, 1, true, BoardData.TileKind.Prisoner, 3));
-        Assert.Equal(1, SolverAlgorithm2.initObj.outind);
+        Assert.Equal(1, SolverAlgorithm2.search.outind);
         Assert.Equal(new[] { "1:3:Right" }, moves.Select(m => m.id + ":" + m.distance + ":" + m.dir).ToArray());
     }
 
