@@ -176,7 +176,7 @@ public class BlockController : MonoBehaviour {
 			{
 			
 				//Going towards the exit for the prisoner
-				if(blockData.x == 6 - blockData.length)
+				if(blockData.x == ControlCenter.SIZE - blockData.length)
 				{
 				// The prisoner has reached the last columns, x == 6 - length, so the hint scene
 				// ends.
@@ -205,7 +205,7 @@ public class BlockController : MonoBehaviour {
 			bool overlapRight = false;
 			bool overlapLeft = false;
 			//To check where to move when the block overlaps
-			for (int i = ControlCenter.Instance.TileGrid.blocks[blockData.id].x + blockData.length; i < 6; i++) {
+			for (int i = ControlCenter.Instance.TileGrid.blocks[blockData.id].x + blockData.length; i < ControlCenter.SIZE; i++) {
 				if (ControlCenter.Instance.TileGrid.grid [blockData.y, i] != BoardData.TileKind.Empty) {
 					blockData.maxPoint = ControlCenter.Instance.blockPosition [blockData.y, i - blockData.length].x;
 					overlapRight = true;
@@ -216,7 +216,7 @@ public class BlockController : MonoBehaviour {
 			if (!overlapRight) {
 				// With nothing in the way, the start column can reach 6 - length, for example 4
 				// for a two-long block.
-				blockData.maxPoint = ControlCenter.Instance.blockPosition [0, 6 - blockData.length].x;
+				blockData.maxPoint = ControlCenter.Instance.blockPosition [0, ControlCenter.SIZE - blockData.length].x;
 			}
 
 			// The i == 0 check comes first so that i - 1 is never read as -1. If the cell just
@@ -237,7 +237,7 @@ public class BlockController : MonoBehaviour {
 			bool overlapUp = false;
 			bool overlapDown = false;
 			//To check where to move when the block overlaps
-			for (int i = ControlCenter.Instance.TileGrid.blocks[blockData.id].y + blockData.length; i < 6; i++) {
+			for (int i = ControlCenter.Instance.TileGrid.blocks[blockData.id].y + blockData.length; i < ControlCenter.SIZE; i++) {
 				if (ControlCenter.Instance.TileGrid.grid [i, blockData.x] != BoardData.TileKind.Empty) {
 					blockData.maxPoint = ControlCenter.Instance.blockPosition [i - blockData.length, blockData.x].y;
 					overlapUp = true;
@@ -245,7 +245,7 @@ public class BlockController : MonoBehaviour {
 				}
 			}
 			if (!overlapUp) {
-				blockData.maxPoint = ControlCenter.Instance.blockPosition [6 - blockData.length, blockData.x].y;
+				blockData.maxPoint = ControlCenter.Instance.blockPosition [ControlCenter.SIZE - blockData.length, blockData.x].y;
 			}
 			for (int i = ControlCenter.Instance.TileGrid.blocks[blockData.id].y; i >= 0; i--) {
 				if (i == 0) {
@@ -281,7 +281,7 @@ public class BlockController : MonoBehaviour {
 			return;
 		}
 		//Prisoner taken out
-		if (blockData.isPrisoner && blockData.x == 6 - blockData.length) {
+		if (blockData.isPrisoner && blockData.x == ControlCenter.SIZE - blockData.length) {
 			//Flurry analytics
 			ByteFlurryUI.Instance.StartFlurryTimedEvent(ControlCenter.Instance.currentdifficulty);
 			ByteFlurryUI.Instance.EndFlurryTimedEvent(ControlCenter.Instance.currentdifficulty);
@@ -660,8 +660,8 @@ public class BoardData
 			}
 
 			// pos is a row-major index into the six-by-six board, so pos 14 gives x 2 and y 2.
-			blk.x = pos % 6;
-			blk.y = pos / 6;
+			blk.x = pos % ControlCenter.SIZE;
+			blk.y = pos / ControlCenter.SIZE;
 			blk.id = id;
 
 			return blk;

@@ -257,7 +257,7 @@ public class ControlCenter : MonoBehaviour
 		public List<Block> blocks;
 		public int prev;
 
-		public BoardGrid(int s = 6)
+		public BoardGrid(int s = SIZE)
 		{
 			grid = new BoardData.TileKind[s, s];
 			for (int i = 0; i < s; ++i)
@@ -304,8 +304,8 @@ public class ControlCenter : MonoBehaviour
 		{
 			string k = string.Empty;
 			NGUIDebug.Clear();
-			for (int i = 0; i < 6; i++) {
-				for (int j = 0; j < 6; j++) {
+			for (int i = 0; i < SIZE; i++) {
+				for (int j = 0; j < SIZE; j++) {
 					k += (grid [i, j].ToString ().Substring (0, 1) + " ");
 				}
 				NGUIDebug.Log (k);
@@ -376,7 +376,7 @@ public class ControlCenter : MonoBehaviour
 		{
 			// The size is passed explicitly because new BoardGrid() on a struct skips this
 			// constructor and leaves grid and blocks null.
-			BoardGrid A = new BoardGrid (6);
+			BoardGrid A = new BoardGrid (SIZE);
 			A.blocks = blockList;
 			foreach (Block bl in blockList) {
 				if (bl.isHorizontal) {
@@ -464,15 +464,15 @@ public class ControlCenter : MonoBehaviour
 	#region _Board_Init_Show_
 	private void BoardInit()
 	{
-		blockPosition = new Vector3[6,6];
+		blockPosition = new Vector3[SIZE,SIZE];
 		Sprite x = Resources.Load<Sprite>(assetPath + "3_Horizontal");
 		// This local hides the field of the same name, so the field is not set here.
 		Vector3 referencePoint = new Vector3(x.bounds.size.x * -1f, x.bounds.size.y * 2 + 0.96f, 0);
 		unitBlock = Resources.Load<Sprite>(assetPath + "3_Horizontal").bounds.size.y;
 		SetUpBoard.DrawGameObject(string.Empty, string.Empty, "Tiles", string.Empty, Vector3.zero, "MAINGAME", false, false, true);
-		for (int i = 0; i < 6; i += 1)
+		for (int i = 0; i < SIZE; i += 1)
 		{
-			for (int j = 0; j < 6; j += 1)
+			for (int j = 0; j < SIZE; j += 1)
 			{
 				// Each cell position is its top-left corner; row i goes down and column j goes
 				// right.

@@ -58,7 +58,7 @@ public class SolverAlgorithm
 		//possibly win the game
 		bool fitsInSpot = true;
 		// The grid is 6 wide; every cell from the prisoner's right end to the edge must be empty.
-		for (int x = board.blocks[prisonerIdx].x + board.blocks[prisonerIdx].length; x < 6; x++) {
+		for (int x = board.blocks[prisonerIdx].x + board.blocks[prisonerIdx].length; x < ControlCenter.SIZE; x++) {
 			if (board.grid[board.blocks[prisonerIdx].y, x] != 0) {
 				fitsInSpot = false;
 			}
@@ -155,7 +155,7 @@ public class SolverAlgorithm
 					Block currentBlockExtractPos = extractedBoardGrid.blocks [i];
 					//Prepare for new block grid with its varius left position that determines the new block grid and direction
 					//direction left
-					for (int pos = 1; pos < 6; pos++) {
+					for (int pos = 1; pos < ControlCenter.SIZE; pos++) {
 						int nextPosit = currentBlockExtractPos.x - pos;
 						// Sliding stops at the first occupied cell or the grid edge, so every
 						// distance from 1 upward is tried as its own move.
@@ -176,12 +176,12 @@ public class SolverAlgorithm
 					
 					//Prepare for new block grid with its different right position that determines the new block grid and direction
 					//direction right
-					for (int pos = 1; pos < 6; pos++) {
+					for (int pos = 1; pos < ControlCenter.SIZE; pos++) {
 						// First cell past the block's right end after moving pos; e.g. x 2, length
 						// 2, pos 1 checks column 4.
 						int nextPos = currentBlockExtractPos.x + pos - 1 + currentBlockExtractPos.length;
 						
-						if(nextPos < 6 && boardGrid.grid[extractedBoardGrid.blocks[i].y, nextPos] == 0)
+						if(nextPos < ControlCenter.SIZE && boardGrid.grid[extractedBoardGrid.blocks[i].y, nextPos] == 0)
 						{
 							
 							extractedBoardGrid.blocks [i] = new Block (currentBlockExtractPos.x + pos, extractedBoardGrid.blocks [i].y, extractedBoardGrid.blocks [i].id, extractedBoardGrid.blocks [i].isHorizontal, extractedBoardGrid.blocks [i].kind,extractedBoardGrid.blocks[i].length);
@@ -208,7 +208,7 @@ public class SolverAlgorithm
 					//For vertical
 					//Prepare for new block grid with its various top position that determines the new block grid and direction
 					//direction up
-					for (int pos = 1; pos < 6; pos++) {
+					for (int pos = 1; pos < ControlCenter.SIZE; pos++) {
 						
 						
 						int nextPositt = currentBlockExtractPos.y - pos;
@@ -229,10 +229,10 @@ public class SolverAlgorithm
 					
 					//Prepare for new block grid with its different bottom position that determines the new block grid and direction
 					//direction down
-					for (int pos = 1; pos < 6; pos++) {
+					for (int pos = 1; pos < ControlCenter.SIZE; pos++) {
 						int nextPos = currentBlockExtractPos.y + pos - 1 + currentBlockExtractPos.length;
 						
-						if(nextPos < 6 && boardGrid.grid[nextPos, extractedBoardGrid.blocks[i].x] == 0)
+						if(nextPos < ControlCenter.SIZE && boardGrid.grid[nextPos, extractedBoardGrid.blocks[i].x] == 0)
 						{
 							
 							extractedBoardGrid.blocks [i] = new Block (extractedBoardGrid.blocks [i].x, currentBlockExtractPos.y + pos, extractedBoardGrid.blocks [i].id, extractedBoardGrid.blocks [i].isHorizontal, extractedBoardGrid.blocks [i].kind,extractedBoardGrid.blocks[i].length);

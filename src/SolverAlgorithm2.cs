@@ -109,7 +109,7 @@ public class SolverAlgorithm2
         /// </summary>
         public bool Valid()
         {
-            bool[,] arr = new bool[6, 6];
+            bool[,] arr = new bool[Constants.Rows, Constants.Columns];
             Populate(arr, false);
             for (int i = 0; i < Globals.GetN(); i++)
             {
@@ -117,12 +117,12 @@ public class SolverAlgorithm2
                     return false;
                 if (Globals.GetHV(i))
                 {
-                    if (this.R[i] + Globals.GetRlen(i) > 6)
+                    if (this.R[i] + Globals.GetRlen(i) > Constants.Columns)
                         return false;
                 }
                 else
                 {
-                    if (this.R[i] + Globals.GetRlen(i) > 6)
+                    if (this.R[i] + Globals.GetRlen(i) > Constants.Rows)
                         return false;
                 }
             }
@@ -432,7 +432,7 @@ public class SolverAlgorithm2
                                 // The target is out when its far end reaches column 6; only
                                 // forward moves are tested, so only slides toward the exit can
                                 // finish the search.
-                                if (i == this.outind && (copy.Get(this.outind) + Globals.GetRlen(this.outind)) == 6)
+                                if (i == this.outind && (copy.Get(this.outind) + Globals.GetRlen(this.outind)) == Constants.Columns)
                                 {
                                    
                                     this.final = copy;

@@ -211,7 +211,7 @@ ControlCenter.allGameObjects["TutorialHand"].GetComponent<SpriteRenderer>().colo
 		
 		// Exit is reached when the prisoner's right end touches column 6. For example, length 2
 		// needs x = 4.
-		if(blockData.isPrisoner && blockData.x == 6-blockData.length)
+		if(blockData.isPrisoner && blockData.x == ControlCenter.SIZE-blockData.length)
 		{
 				ControlCenter.Instance.currentScene = ControlCenter.SceneList.MainMenuScene;
 			// Slides the block off screen, then picks level two or the menu based on whether level
