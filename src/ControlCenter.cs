@@ -322,46 +322,46 @@ public class ControlCenter : MonoBehaviour
 			indx = 0;
 			distance = 0;
 			dir = BoardData.Direction.None;
-			int nowIndx;
+			int difference;
 			for (int k = 0; k < blocks.Count; k++)
 			{
 				if (blocks[k].isHorizontal)
 				{
 					// A negative difference means the block sits further right in A. For example,
 					// x 1 here and 3 in A gives -2, which reads as Right by 2.
-					nowIndx = blocks[k].x - A.blocks[k].x;
-					if (nowIndx == 0)
+					difference = blocks[k].x - A.blocks[k].x;
+					if (difference == 0)
 					{
 						continue;
 					}
-					if (nowIndx < 0)
+					if (difference < 0)
 					{
 						indx = blocks[k].id;
-						distance = -nowIndx;
+						distance = -difference;
 						dir = BoardData.Direction.Right;
 						continue;
 					}
 					indx = blocks[k].id;
-					distance = nowIndx;
+					distance = difference;
 					dir = BoardData.Direction.Left;
 					continue;
 				}
 				else
 				{
-					nowIndx = blocks[k].y - A.blocks[k].y;
-					if (nowIndx == 0)
+					difference = blocks[k].y - A.blocks[k].y;
+					if (difference == 0)
 					{
 						continue;
 					}
-					if (nowIndx < 0)
+					if (difference < 0)
 					{
 						indx = blocks[k].id;
-						distance = -nowIndx;
+						distance = -difference;
 						dir = BoardData.Direction.Down;
 						continue;
 					}
 					indx = blocks[k].id;
-					distance = nowIndx;
+					distance = difference;
 					dir = BoardData.Direction.Up;
 				}
 				continue;
@@ -392,9 +392,7 @@ public class ControlCenter : MonoBehaviour
 				// "2,3,0:" for x 2, y 3, id 0.
 				A.hashString += (bl.x.ToString () + "," + bl.y.ToString () + "," + bl.id.ToString () + ":");
 				if (bl.id <= 9) {
-					int tryone = bl.forHash;
-					int regshift = bl.id * 3;
-					A.hashCode |= tryone << (regshift & 31);
+					A.hashCode |= bl.forHash << ((bl.id * 3) & 31);
 				}
 			}
 			return A;
@@ -505,8 +503,7 @@ public class ControlCenter : MonoBehaviour
 	/// </summary>
 	public static void DestroyGameObject(GameObject o)
 	{
-		List<GameObject> children = new List<GameObject>();
-		children = GetAllChildren (o);
+		List<GameObject> children = GetAllChildren (o);
 		List<string> strListToClear = new List<string> ();
 
 		foreach (var go in children) {
@@ -514,8 +511,8 @@ public class ControlCenter : MonoBehaviour
 				strListToClear.Add (go.name);
 			}
 		}
-		foreach (var strhh in strListToClear) {
-			allGameObjects.Remove (strhh);
+		foreach (var key in strListToClear) {
+			allGameObjects.Remove (key);
 		}
 		allGameObjects.Remove (o.name);
 		Destroy (o);
@@ -523,8 +520,7 @@ public class ControlCenter : MonoBehaviour
 	public static void InstantiateGameObject(string path, bool setActive = true)
 	{
 		GameObject go = Instantiate (Resources.Load (path)) as GameObject;
-		List<GameObject> children = new List<GameObject>();
-		children = GetAllChildren (go);
+		List<GameObject> children = GetAllChildren (go);
 		// The clone suffix is stripped so the root registers under its prefab name. Registering
 		// replaces any earlier entry with the same name.
 		go.name = go.name.Replace ("(Clone)", string.Empty);

@@ -156,11 +156,11 @@ public class SolverAlgorithm
 					//Prepare for new block grid with its varius left position that determines the new block grid and direction
 					//direction left
 					for (int pos = 1; pos < ControlCenter.SIZE; pos++) {
-						int nextPosit = currentBlockExtractPos.x - pos;
+						int nextPos = currentBlockExtractPos.x - pos;
 						// Sliding stops at the first occupied cell or the grid edge, so every
 						// distance from 1 upward is tried as its own move.
-						if (nextPosit >= 0 && boardGrid.grid [extractedBoardGrid.blocks [i].y, nextPosit] == 0) {
-							extractedBoardGrid.blocks [i] = new Block (nextPosit, extractedBoardGrid.blocks [i].y, extractedBoardGrid.blocks [i].id, extractedBoardGrid.blocks [i].isHorizontal, extractedBoardGrid.blocks [i].kind,extractedBoardGrid.blocks[i].length);
+						if (nextPos >= 0 && boardGrid.grid [extractedBoardGrid.blocks [i].y, nextPos] == 0) {
+							extractedBoardGrid.blocks [i] = new Block (nextPos, extractedBoardGrid.blocks [i].y, extractedBoardGrid.blocks [i].id, extractedBoardGrid.blocks [i].isHorizontal, extractedBoardGrid.blocks [i].kind,extractedBoardGrid.blocks[i].length);
 							
 							int canWin = AddForInspection (extractedBoardGrid.blocks, BoardData.Direction.Left, extractedBoardGrid.blocks [i], count);
 							if (canWin == 1) {
@@ -211,9 +211,9 @@ public class SolverAlgorithm
 					for (int pos = 1; pos < ControlCenter.SIZE; pos++) {
 						
 						
-						int nextPositt = currentBlockExtractPos.y - pos;
-						if (nextPositt >= 0 && boardGrid.grid [nextPositt, extractedBoardGrid.blocks [i].x] == 0) {
-							extractedBoardGrid.blocks [i] = new Block (extractedBoardGrid.blocks [i].x, nextPositt, extractedBoardGrid.blocks [i].id, extractedBoardGrid.blocks [i].isHorizontal, extractedBoardGrid.blocks [i].kind,extractedBoardGrid.blocks[i].length);
+						int nextPos = currentBlockExtractPos.y - pos;
+						if (nextPos >= 0 && boardGrid.grid [nextPos, extractedBoardGrid.blocks [i].x] == 0) {
+							extractedBoardGrid.blocks [i] = new Block (extractedBoardGrid.blocks [i].x, nextPos, extractedBoardGrid.blocks [i].id, extractedBoardGrid.blocks [i].isHorizontal, extractedBoardGrid.blocks [i].kind,extractedBoardGrid.blocks[i].length);
 							
 							
 							int canWin = AddForInspection (extractedBoardGrid.blocks, BoardData.Direction.Up, extractedBoardGrid.blocks [i], count);
