@@ -68,7 +68,7 @@ public class BlockController : MonoBehaviour {
 
 		// Undoes the 0.98 press shrink, then gives a small punch once the block is back at full
 		// size.
-		transform.DOScale (new Vector3 (1f,1f,1f), 0.1f).OnComplete(delegate() {
+		transform.DOScale (Vector3.one, 0.1f).OnComplete(delegate() {
 			transform.DOPunchScale (new Vector3(0.009f,0.009f,0.009f), 0.55f, 1, 0.2f);
 
 		});
@@ -240,11 +240,11 @@ public class BlockController : MonoBehaviour {
 			for (int i = ControlCenter.Instance.TileGrid.blocks[blockData.id].y + blockData.length; i < ControlCenter.SIZE; i++) {
 				if (ControlCenter.Instance.TileGrid.grid [i, blockData.x] != BoardData.TileKind.Empty) {
 					blockData.maxPoint = ControlCenter.Instance.blockPosition [i - blockData.length, blockData.x].y;
-					overlapUp = true;
+					overlapDown = true;
 					break;
 				}
 			}
-			if (!overlapUp) {
+			if (!overlapDown) {
 				blockData.maxPoint = ControlCenter.Instance.blockPosition [ControlCenter.SIZE - blockData.length, blockData.x].y;
 			}
 			for (int i = ControlCenter.Instance.TileGrid.blocks[blockData.id].y; i >= 0; i--) {
@@ -300,31 +300,31 @@ public class BlockController : MonoBehaviour {
 						//Displays score card
 						ScoreCardController.instance.ViewScore(ControlCenter.Instance.Moves, ControlCenter.Instance.currentBoard.totalMoves);
 
-						int Moves = ControlCenter.Instance.Moves;
-						bool Got_JackPot = false;
+						int moves = ControlCenter.Instance.Moves;
+						bool isPerfect = false;
 						// Stars start at 1. Finishing within totalMoves + 10 adds one, and exactly
 						// totalMoves adds another plus the jackpot. With totalMoves 12: 12 moves
 						// gives 3, 22 gives 2, 23 gives 1, and 11 gives 2.
-						int MovesCount = 1;
+						int numberOfStars = 1;
 
 						//Handling of stars to show for local notification
-						if (Moves <= ControlCenter.Instance.currentBoard.totalMoves + 10)
+						if (moves <= ControlCenter.Instance.currentBoard.totalMoves + 10)
 						{
-							MovesCount++;
+							numberOfStars++;
 						}
-						if (Moves == ControlCenter.Instance.currentBoard.totalMoves)
+						if (moves == ControlCenter.Instance.currentBoard.totalMoves)
 						{
-							MovesCount++;
-							Got_JackPot = true;
+							numberOfStars++;
+							isPerfect = true;
 						}
 
 						SaveParameters.Instance.UpdateDictionary (ControlCenter.Instance.currentdifficulty,
 							new SaveParameters.ValuesToSave(
 								ControlCenter.Instance.boardToLoad - 1, 
-								Moves, 
+								moves, 
 								ScoreCardController.TOTALSCORE, 
-								Got_JackPot, 
-								MovesCount
+								isPerfect, 
+								numberOfStars
 							)
 						);
 						GPlayLoginAndLB.Instance.SubmitScore (SaveParameters.Instance.getTotalHighScore ());
