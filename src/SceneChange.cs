@@ -42,7 +42,7 @@ public class SceneChange : MonoBehaviour
 		}
 	}
 	public static GameObject moves;
-	public static GameObject optionsScreen,HTPScreen,statsScreen,popUpSceen;
+	public static GameObject optionsScreen,HTPScreen,statsScreen,popUpScreen;
 	/// <summary>
 	/// Holds only one previous scene. Going back restores this value, so nested transitions
 	/// overwrite the earlier one.
@@ -77,7 +77,7 @@ public class SceneChange : MonoBehaviour
 		optionsScreen = ControlCenter.allGameObjects ["OptionsScreen"];
 		HTPScreen = ControlCenter.allGameObjects ["HTPScreen"];
 		statsScreen = ControlCenter.allGameObjects ["StatsScreen"];
-		popUpSceen = ControlCenter.allGameObjects ["PopUpSceen"];
+		popUpScreen = ControlCenter.allGameObjects ["PopUpSceen"];
 
 		// Set after the lookups, so Instance stays unassigned if any key above is missing.
 		Instance = this;
@@ -430,7 +430,7 @@ public class SceneChange : MonoBehaviour
 			return;
 		
 		IsRunning = true;
-		DOTween.ToAlpha(()=>popUpSceen.GetComponent<UIWidget>().color,x=>popUpSceen.GetComponent<UIWidget>().color=x,1f,fadeSpeed).OnComplete(()=>{
+		DOTween.ToAlpha(()=>popUpScreen.GetComponent<UIWidget>().color,x=>popUpScreen.GetComponent<UIWidget>().color=x,1f,fadeSpeed).OnComplete(()=>{
 			IsRunning = false;
 		});
 		// The reset-stats confirmation label is made visible only when the popup comes from the
@@ -451,7 +451,7 @@ public class SceneChange : MonoBehaviour
 		{
 			SaveStats.ResetStatistics();
 		}
-		DOTween.ToAlpha(()=>popUpSceen.GetComponent<UIWidget>().color,x=>popUpSceen.GetComponent<UIWidget>().color=x,0f,fadeSpeed).OnComplete(()=>{EventDelegate.Set(backButton.GetComponent<UIButton>().onClick, OptionsToMenu);
+		DOTween.ToAlpha(()=>popUpScreen.GetComponent<UIWidget>().color,x=>popUpScreen.GetComponent<UIWidget>().color=x,0f,fadeSpeed).OnComplete(()=>{EventDelegate.Set(backButton.GetComponent<UIButton>().onClick, OptionsToMenu);
 			IsRunning = false;
 			// Hides the confirmation label again so a later popup opened from elsewhere does not
 			// show it.
@@ -540,17 +540,12 @@ public class SceneChange : MonoBehaviour
 		
 		IsRunning = true;
 		
-		ControlCenter controlCenter = ControlCenter.Instance;
-		Dictionary<string,List<BoardData.Board>> tempDifficulty;
 	
 		// The difficulty button's object name is used as the difficulty key and as the label text,
 		// so those names must match the board data keys.
 		string difficulty = UIButton.current.gameObject.name;
 		boardDifficultyLabel.GetComponent<UILabel>().text = difficulty;
-		controlCenter.currentdifficulty = difficulty;
-		// Read through reflection, so ControlCenter must keep a public field named exactly
-		// "difficultySet".
-		tempDifficulty = ControlCenter.Instance.GetType().GetField("difficultySet").GetValue(ControlCenter.Instance) as Dictionary<string,List<BoardData.Board>>;
+		ControlCenter.Instance.currentdifficulty = difficulty;
 		ControlCenter.allGameObjects["LevelSelect"].SetActive(true);
 		LevelGridDisplay.HighLightLevel();
 		if(ControlCenter.Instance.currentMode.Contains("Challenge"))
@@ -600,7 +595,7 @@ public class SceneChange : MonoBehaviour
 		
 		// The level number comes from the button's label text. That text must parse as an integer
 		// or int.Parse throws. The number is 1-based.
-		ControlCenter.Instance.boardToLoad = int.Parse(UIButton.current.gameObject.GetComponentInChildren<UILabel>().text.ToString());
+		ControlCenter.Instance.boardToLoad = int.Parse(UIButton.current.gameObject.GetComponentInChildren<UILabel>().text);
 		// Starts a new session count, which is compared with ShowInterstitialAdWhen in LoadBoard.
 		ControlCenter.Instance.boardsCompletedInCurrentSession = 0;
 		ControlCenter.allGameObjects["HintsLeft"].GetComponent<UILabel>().text = ControlCenter.Instance.HintsLeft.ToString();
