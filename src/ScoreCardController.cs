@@ -18,7 +18,7 @@ public class ScoreCardController : MonoBehaviour
 	public static readonly int threeStar = 5000;
 
 	public static readonly int bestTimeMultiplier = 2;
-	public static readonly int timePointsMultiplier = 20; //multiplies with the time diiference between fastest time and player time
+	public static readonly int timePointsMultiplier = 20; //multiplies with the time difference between fastest time and player time
 	public static readonly int movePointsMultiplier = 50; //multiplies with the move difference between player move and best move
 	
 	/// <summary>
@@ -29,7 +29,7 @@ public class ScoreCardController : MonoBehaviour
 	public static int TIMEPOINTS;
 	public static int MOVEPOINTS;
 	public static ScoreCardController instance;
-	public static int preveScore;
+	public static int previousScore;
 	
 	public float time = 0.2f;
 	int star;
@@ -71,17 +71,17 @@ public class ScoreCardController : MonoBehaviour
 
 		// Board index is one less than boardToLoad; a stored score of 0 is treated as no previous
 		// high score.
-		preveScore = SaveParameters.Instance.getBoardHighScore(ControlCenter.Instance.currentdifficulty,ControlCenter.Instance.boardToLoad-1);
+		previousScore = SaveParameters.Instance.getBoardHighScore(ControlCenter.Instance.currentdifficulty,ControlCenter.Instance.boardToLoad-1);
 
-		if(preveScore != 0)
+		if(previousScore != 0)
 		{
 			DOTween.ToAlpha(()=> ControlCenter.allGameObjects["HSStampStatic"].GetComponent<SpriteRenderer>().color, x=> ControlCenter.allGameObjects["HSStampStatic"].GetComponent<SpriteRenderer>().color = x, 1, 0.4f);
-			ControlCenter.allGameObjects[CancelGame.HIGHSCORELABEL].GetComponent<UILabel> ().text = preveScore.ToString();
+			ControlCenter.allGameObjects[CancelGame.HIGHSCORELABEL].GetComponent<UILabel> ().text = previousScore.ToString();
 		}
 
 		// Stars are only played once the card has finished scaling in, with each later star
 		// delayed by a further time step.
-		ControlCenter.allGameObjects["ScoreCardCanvas"].transform.DOScale(new Vector3(1,1,1), 0.7f).SetEase(Ease.OutElastic).OnComplete(()=>
+		ControlCenter.allGameObjects["ScoreCardCanvas"].transform.DOScale(Vector3.one, 0.7f).SetEase(Ease.OutElastic).OnComplete(()=>
 		{   
 			DOTween.ToAlpha(()=> ControlCenter.allGameObjects["ScoreCardNGUI"].GetComponent<UIWidget>().color, x=> ControlCenter.allGameObjects["ScoreCardNGUI"].GetComponent<UIWidget>().color = x, 1, 0.4f);
 			// Buttons stay hidden until the banner and any high-score stamp have finished.
@@ -128,7 +128,7 @@ public class ScoreCardController : MonoBehaviour
 			
 			ControlCenter.allGameObjects["SparkleStar"+starNo.ToString()].transform.DOScale(new Vector3(1.5f,1.5f,1.5f), timeInterval).SetDelay(timeDelay).OnComplete(()=>
 			                                                                                                                                             {   
-				ControlCenter.allGameObjects["SparkleStar"+starNo.ToString()].transform.DOScale(new Vector3(1f,1f,1f), timeInterval).OnComplete(()=>
+				ControlCenter.allGameObjects["SparkleStar"+starNo.ToString()].transform.DOScale(Vector3.one, timeInterval).OnComplete(()=>
 				                                                                                                                               {   
 					ControlCenter.allGameObjects["SparkleStar"+starNo.ToString()].GetComponent<ParticleSystem>().Play();
 					
@@ -147,16 +147,16 @@ public class ScoreCardController : MonoBehaviour
 	public void BannerAnimation(string name)
 	{
 		DOTween.ToAlpha(()=> ControlCenter.allGameObjects[name].GetComponent<SpriteRenderer>().color, x=> ControlCenter.allGameObjects[name].GetComponent<SpriteRenderer>().color = x, 1, 0.4f);
-		ControlCenter.allGameObjects[name].transform.DOScale(new Vector3(1,1,1), 0.4f).SetEase(Ease.OutBounce).OnComplete(()=>
+		ControlCenter.allGameObjects[name].transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.OutBounce).OnComplete(()=>
 		                                                                                                                  
 		                                                                                                                  {
 			SoundController.PlaySound( "VictorySound" );
 			//If score is more than the best score of the player then call this animation
-			if(preveScore < TOTALSCORE)
+			if(previousScore < TOTALSCORE)
 			{
 				DOTween.ToAlpha(()=> ControlCenter.allGameObjects["HSStamp"].GetComponent<SpriteRenderer>().color, x=> ControlCenter.allGameObjects["HSStamp"].GetComponent<SpriteRenderer>().color = x, 1, 0.4f);
 				
-				ControlCenter.allGameObjects["HSStamp"].transform.DOScale(new Vector3(1,1,1),0.4f).SetEase(Ease.OutBounce).OnStart(()=>
+				ControlCenter.allGameObjects["HSStamp"].transform.DOScale(Vector3.one,0.4f).SetEase(Ease.OutBounce).OnStart(()=>
 				                                                                                                                      {
 					// Flag is held for the length of the stamp tween and cleared when it
 					// completes.
@@ -185,7 +185,7 @@ public class ScoreCardController : MonoBehaviour
 	/// subtracts 20. Each extra move subtracts 50 from perfect moves times 50. Example: perfect 10,
 	/// 25 s, 14 moves gives time 20*20 - 5*20 = 300, moves 500 - 200 = 300.
 	/// </summary>
-	public void ScoreCalculation(int currentMoves, int perfectMoves, int STARPOINTS)
+	public void ScoreCalculation(int currentMoves, int perfectMoves, int starPoints)
 	{	
 		int currTime = (int)ControlCenter.Instance.endingTime.Subtract(ControlCenter.Instance.startingTime).TotalSeconds;
 		int fastestTime = bestTimeMultiplier*perfectMoves;
@@ -198,7 +198,7 @@ public class ScoreCardController : MonoBehaviour
 		
 		MOVEPOINTS = (MOVEPOINTS<=0)?0:MOVEPOINTS;
 		
-		TOTALSCORE = STARPOINTS + TIMEPOINTS + MOVEPOINTS;
+		TOTALSCORE = starPoints + TIMEPOINTS + MOVEPOINTS;
 	}
 	
 	//Counts up the time bonus, then goes on to the move bonus

@@ -31,7 +31,7 @@ public class StarAnimation : MonoBehaviour
         }
         ).OnComplete(()=> {
 
-            gameObject.transform.DOScale(new Vector3(1, 1, 1), time).OnComplete(()=> {
+            gameObject.transform.DOScale(Vector3.one, time).OnComplete(()=> {
                 gameObject.GetComponent<ParticleSystem>().Play();
                 // Only a star started with start true begins the time bonus, and only after its
                 // shrink back has finished.
