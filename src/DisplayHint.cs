@@ -117,7 +117,7 @@ public class DisplayHint : MonoBehaviour
         #endregion
         #region InstantiateAndSetTween
         //First adding the blink sprite
-        GameObject blinkObject = SetUpBoard.DrawGameObject("Sprites/Common/" + displayDir, ControlCenter.allGameObjects["Block_" + ControlCenter.Instance.HintMoves[0].id.ToString()].gameObject.name, "Arrow", string.Empty, Vector3.zero, "MAINGAME", false, false, true);
+        GameObject blinkObject = SetUpBoard.DrawGameObject("Sprites/Common/" + displayDir, ControlCenter.allGameObjects["Block_" + ControlCenter.Instance.HintMoves[0].id.ToString()].name, "Arrow", string.Empty, Vector3.zero, "MAINGAME", false, false, true);
         // A zero-duration tween sets alpha to 0 at once so the looping fade-in below starts from
         // transparent.
         DOTween.ToAlpha(() => blinkObject.GetComponent<SpriteRenderer>().color, x => blinkObject.GetComponent<SpriteRenderer>().color = x, 0f, 0f);

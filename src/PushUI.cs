@@ -16,7 +16,7 @@ public class PushUI : MonoBehaviour
     public string SecretKey;
     public string GoogleProjectNo;
     public string DeviceType = "Android";
-    private AndroidJavaObject testobj = null;
+    private AndroidJavaObject pushService = null;
     private AndroidJavaObject playerActivityContext = null;
 
     private void Awake()
@@ -24,7 +24,7 @@ public class PushUI : MonoBehaviour
         Instance = this;
         // Listeners are attached before InitPushNotifications so no registration result is missed.
         SA_Singleton<GoogleCloudMessageService>.instance.addEventListener("cloud_message_service_registration_failed", OnRegFailed);
-        SA_Singleton<GoogleCloudMessageService>.instance.addEventListener("cloud_message_service_registration_recived", OnRegstred);
+        SA_Singleton<GoogleCloudMessageService>.instance.addEventListener("cloud_message_service_registration_recived", OnRegistered);
         SA_Singleton<GoogleCloudMessageService>.instance.addEventListener("cloud_message_loaded", OnMessageLoaded);
         SA_Singleton<GoogleCloudMessageService>.instance.InitPushNotifications();
         // ApiKey and SecretKey must be set on the component before Awake runs, since they are read
@@ -37,14 +37,14 @@ public class PushUI : MonoBehaviour
     public void RegisterForPush()
     {
         SA_Singleton<GoogleCloudMessageService>.instance.RgisterDevice();
-        object[] objParam = new object[1];
-        objParam[0] = GoogleProjectNo;
-        object[] objParam1 = new object[3];
-        objParam1[0] = CallBackMethod;
+        object[] projectNoArgs = new object[1];
+        projectNoArgs[0] = GoogleProjectNo;
+        object[] registerArgs = new object[3];
+        registerArgs[0] = CallBackMethod;
         // The three arguments go, in this order, to the Java registerForNotification call: the
         // callback method name on this object, the app title, and the registration method name.
-        objParam1[1] = "Sail : A Glacial Journey";
-        objParam1[2] = UnityRegistrationMethod;
+        registerArgs[1] = "Sail : A Glacial Journey";
+        registerArgs[2] = UnityRegistrationMethod;
         using (AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             playerActivityContext = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
@@ -52,25 +52,18 @@ public class PushUI : MonoBehaviour
             {
                 if (pushServiceClass != null)
                 {
-                    testobj = pushServiceClass.CallStatic<AndroidJavaObject>("instance", playerActivityContext);
-                    testobj.Call("setProjectNo", objParam);
-                    testobj.Call("registerForNotification", objParam1);
+                    pushService = pushServiceClass.CallStatic<AndroidJavaObject>("instance", playerActivityContext);
+                    pushService.Call("setProjectNo", projectNoArgs);
+                    pushService.Call("registerForNotification", registerArgs);
                 }
             }
         }
     }
     /// <summary>
-    /// Builds the same argument arrays as RegisterForPush but only passes none of them; it asks the
-    /// Java push service for its last message.
+    /// Asks the Java push service for its last message.
     /// </summary>
     public void getLastMessage()
     {
-        object[] objParam = new object[1];
-        objParam[0] = GoogleProjectNo;
-        object[] objParam1 = new object[3];
-        objParam1[0] = CallBackMethod;
-        objParam1[1] = "Sail : A Glacial Journey";
-        objParam1[2] = UnityRegistrationMethod;
         using (AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             playerActivityContext = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
@@ -78,8 +71,8 @@ public class PushUI : MonoBehaviour
             {
                 if (pushServiceClass != null)
                 {
-                    testobj = pushServiceClass.CallStatic<AndroidJavaObject>("instance", playerActivityContext);
-                    testobj.Call("getLastMessage");
+                    pushService = pushServiceClass.CallStatic<AndroidJavaObject>("instance", playerActivityContext);
+                    pushService.Call("getLastMessage");
                 }
             }
         }
@@ -91,7 +84,7 @@ public class PushUI : MonoBehaviour
     /// Depends on GPlayLoginAndLB.currentPlayer being set; if the registration event arrives before
     /// sign-in, the name lookup fails.
     /// </summary>
-    private void OnRegstred()
+    private void OnRegistered()
     {
         App42API.BuildPushNotificationService().StoreDeviceToken(GPlayLoginAndLB.currentPlayer.name, SA_Singleton<GoogleCloudMessageService>.instance.registrationId, DeviceType, new UnityCallBack());
     }

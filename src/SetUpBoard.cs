@@ -30,7 +30,7 @@ public class SetUpBoard {
 	}
 	
 	//Create Container GameObject for use inside board, assign position, addchild, tag, add components
-	public static GameObject DrawGameObject(string assetPath, string parentName, string GameObjName, string tag, Vector3 position, string layerName, bool addCollidor = false, bool isTrigger = false, bool setActive = true, params string[] args )
+	public static GameObject DrawGameObject(string assetPath, string parentName, string GameObjName, string tag, Vector3 position, string layerName, bool addCollider = false, bool isTrigger = false, bool setActive = true, params string[] args )
 	{
 		
 		// An empty name gives "Container"; that name is also the lookup key in allGameObjects.
@@ -48,7 +48,7 @@ public class SetUpBoard {
 						newObject.transform.parent = GameObject.Find (parentName).transform;
 				}
 		
-		if (addCollidor) {
+		if (addCollider) {
 						newObject.AddComponent<BoxCollider> ().isTrigger = isTrigger;
 				}
 		
