@@ -38,7 +38,7 @@ public class ControlCenter : MonoBehaviour
 	public float leftBound, rightBound, upBound, downBound;
 	public float unitBlock;
 	public DateTime startingTime, endingTime;
-	public Thread T1;
+	public Thread solverThread;
 
 	//============================================================================================================
 
@@ -600,10 +600,10 @@ public class ControlCenter : MonoBehaviour
 			Instance.TileGrid.DisplayBoard ();
 		}
 		if (currentScene == SceneList.HintScene) {
-			// This is polled every frame until the solver thread ends. T1 must be set before
-			// entering this state, and the branch repeats on every frame both conditions still
-			// hold.
-			if (isHint == true && T1.IsAlive==false) {
+			// This is polled every frame until the solver thread ends. solverThread must be set
+			// before entering this state, and the branch repeats on every frame both conditions
+			// still hold.
+			if (isHint == true && solverThread.IsAlive==false) {
 				DOTween.ToAlpha (() => allGameObjects ["Solving"].GetComponent<UITexture> ().color, x => allGameObjects ["Solving"].GetComponent<UITexture> ().color = x, 0f, 0.4f).OnComplete (() => {
 					allGameObjects ["Helm"].transform.localRotation = Quaternion.identity;
 					allGameObjects ["Helm"].transform.DOKill ();
@@ -614,7 +614,7 @@ public class ControlCenter : MonoBehaviour
 					}
 				}
 				SolverAlgorithm2.PostSolve ();
-				T1.Abort ();
+				solverThread.Abort ();
 				DisplayHint.Display ();
 				// Going through the property saves the new count and refreshes the label.
 				Instance.HintsLeft--;

@@ -92,8 +92,6 @@ public class LevelGridDisplay : MonoBehaviour {
         {
             dragState = LevelGridDisplay.DragDirection.Down;
         }
-        Vector3 tempPos = Panel.transform.position;
-        tempPos.y = Mathf.Clamp(tempPos.y, minSize, maxSize);
         // Restriction is on only while the clip offset is above 0 or its magnitude exceeds
         // maxSize.
         if (Panel.GetComponent<UIPanel>().clipOffset.y > minSize || System.Math.Abs(Panel.GetComponent<UIPanel>().clipOffset.y) > maxSize)

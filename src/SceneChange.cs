@@ -1057,10 +1057,10 @@ public class SceneChange : MonoBehaviour
 			SolverAlgorithm2.search.icount = 0;
 			// The breadth-first search runs on its own thread so the frame loop keeps animating
 			// while it works. The thread shares the static SolverAlgorithm2.search.
-			ControlCenter.Instance.T1 = new Thread (() => {
+			ControlCenter.Instance.solverThread = new Thread (() => {
 				SolverAlgorithm2.search.BFS ();
 			});
-			ControlCenter.Instance.T1.Start ();
+			ControlCenter.Instance.solverThread.Start ();
 			
 			DOTween.ToAlpha(()=>ControlCenter.allGameObjects ["Solving"].GetComponent<UITexture> ().color,x=>ControlCenter.allGameObjects ["Solving"].GetComponent<UITexture> ().color=x,1f,0.4f);
 			// Block colliders are disabled so the board cannot change while the solver is working
